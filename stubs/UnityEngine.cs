@@ -290,13 +290,11 @@ namespace UnityEngine {
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		internal static Vector2? click;
 
-		static Rect on_screen( Rect position ){
-			return new Rect(position.x * matrix.m00, position.y * matrix.m11, position.width * matrix.m00, position.height * matrix.m11);
-		}
-
-		static void write( string control, string name, Rect position ){
-			Rect r = on_screen(position);
+		// Writes the control's line and returns its rect in screen pixels.
+		static Rect write( string control, string name, Rect position ){
+			Rect r = new Rect(position.x * matrix.m00, position.y * matrix.m11, position.width * matrix.m00, position.height * matrix.m11);
 			Console.WriteLine(control + " " + name + " (" + string.Join(",", new[] { r.x, r.y, r.width, r.height }.Select(v => v.ToString("0.##", CultureInfo.InvariantCulture))) + ")");
+			return r;
 		}
 
 		public static void DrawTexture( Rect position, Texture2D image ){
@@ -308,8 +306,7 @@ namespace UnityEngine {
 		}
 
 		public static bool Button( Rect position, string text, GUIStyle style ){
-			write("button", style.name, position);
-			Rect r = on_screen(position);
+			Rect r = write("button", style.name, position);
 			if( click == null || click.Value.x < r.x || click.Value.y < r.y || click.Value.x >= r.x + r.width || click.Value.y >= r.y + r.height ){
 				return false;
 			}
