@@ -475,7 +475,7 @@ public class main_menu : MonoBehaviour {
 			if ( !PlayerPrefs.HasKey(item_str) ) {
 				PlayerPrefs.SetInt(item_str, 0);
 			}
-			shield_count_array[i]=1;
+			shield_count_array[i]=PlayerPrefs.GetInt(item_str);
 		}
 	 }
 	//ShieldActivation
