@@ -180,8 +180,8 @@ public class main_menu : MonoBehaviour {
 		}
 		// All rects are in 1280x800 design units and are stretched to the screen. A 1920x1080
 		// screen gives rx 1.5 and ry 1.35.
-		rx = ((float)Screen.width / native_width);
-		ry = ((float)Screen.height / native_height);
+		rx = Screen.width / native_width;
+		ry = Screen.height / native_height;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero,Quaternion.identity, new Vector3(rx, ry, 1));
 		
 		// The main menu is drawn only while no other panel or dialog is open.

@@ -13,8 +13,8 @@ public class store : MonoBehaviour {
 		if (!is_store_selected) {
 			return;
 		}
-		rx = ((float)Screen.width / native_width);
-		ry = ((float)Screen.height / native_height);
+		rx = Screen.width / native_width;
+		ry = Screen.height / native_height;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero,Quaternion.identity, new Vector3(rx, ry, 1));
 
 		GUI.DrawTexture( new Rect(0, 0, 1280, 800), store_bg );
