@@ -187,7 +187,7 @@ public class main_menu : MonoBehaviour {
 		// The main menu is drawn only while no other panel or dialog is open.
 		if (!is_level_selection && !is_quit_dia && !is_mission_selection && !is_store_prompt && !is_setting) {
 			
-			GUI.DrawTexture( new Rect(0, 0, 1280, 800), bg );
+			GUI.DrawTexture( new Rect(0, 0, native_width, native_height), bg );
 			GUI.DrawTexture( title_R, title );
 			if( GUI.Button(play_btnR, string.Empty, play_btn) ){
 				Camera.main.SendMessage("Click");
@@ -239,7 +239,7 @@ public class main_menu : MonoBehaviour {
 		// settings UI
 		if(is_setting)
 		{
-			GUI.DrawTexture( new Rect(0, 0, 1280, 800), bg );
+			GUI.DrawTexture( new Rect(0, 0, native_width, native_height), bg );
 			GUI.DrawTexture( settings_bgR, settings_bg );
 			
 			if( GUI.Button(soundR, string.Empty, sound_btn) ){
@@ -320,7 +320,7 @@ public class main_menu : MonoBehaviour {
 				} //quit dia
 				
 				if (is_mission_selection) {
-					GUI.DrawTexture(new Rect(0, 0, 1280, 800), mission_selection_bg);
+					GUI.DrawTexture(new Rect(0, 0, native_width, native_height), mission_selection_bg);
 					
 					for (int i = 0; i < mission_selection_btnR.Length; i++) {
 						// Each mission covers 10 levels, so mission i opens once levels_unlocked
@@ -357,7 +357,7 @@ public class main_menu : MonoBehaviour {
 				
 				if (is_level_selection) {
 					
-					GUI.DrawTexture(new Rect(0, 0, 1280, 800), level_selection_bg);
+					GUI.DrawTexture(new Rect(0, 0, native_width, native_height), level_selection_bg);
 					
 					// This is the first level number of the chosen mission. Mission 2 shows levels
 					// 21 to 30.
@@ -397,7 +397,7 @@ public class main_menu : MonoBehaviour {
 				
 				if(is_shield_selection){
 					
-					GUI.DrawTexture( new Rect(0, 0, 1280, 800), bg );
+					GUI.DrawTexture( new Rect(0, 0, native_width, native_height), bg );
 					
 					for (int i = 0; i < shield_count_array.Length; i++) {
 						
@@ -439,7 +439,7 @@ public class main_menu : MonoBehaviour {
 				
 				if(is_store_prompt ){
 					
-					GUI.DrawTexture( new Rect(0, 0, 1280, 800), bg );
+					GUI.DrawTexture( new Rect(0, 0, native_width, native_height), bg );
 					GUI.DrawTexture(store_prompt_bgR, store_propmt_bg);
 					
 					// Both answers return to mission selection, and yes also opens the store.

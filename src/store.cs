@@ -17,7 +17,7 @@ public class store : MonoBehaviour {
 		ry = Screen.height / native_height;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero,Quaternion.identity, new Vector3(rx, ry, 1));
 
-		GUI.DrawTexture( new Rect(0, 0, 1280, 800), store_bg );
+		GUI.DrawTexture( new Rect(0, 0, native_width, native_height), store_bg );
 		if( GUI.Button(store_play_btnR, string.Empty, store_play_btn) ){
 			Camera.main.SendMessage("Click");
 			is_store_selected = false;
