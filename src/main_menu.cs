@@ -201,8 +201,7 @@ public class main_menu : MonoBehaviour {
 			}
 			if( GUI.Button(policy_btnR, string.Empty, policy_btn) ){
 				Camera.main.SendMessage("Click");
-				var obtainPolicy = GameObject.FindObjectOfType<PolicyUI>();
-				obtainPolicy.PrivacyPolicyBtn();
+				GameObject.FindObjectOfType<PolicyUI>().PrivacyPolicyBtn();
 			}
 
 			if( GUI.Button(rate_us_btnR, string.Empty, rate_us_btn) ){
